@@ -50,7 +50,7 @@ namespace Umbraco.Core.Services
         public void Sort(IEnumerable<IContent> items)
         {
             var sortOrder = 0;
-            foreach (var item in items.ToList()) item.SortOrder = sortOrder++;
+            foreach (var item in items) item.SortOrder = sortOrder++;
         }
     }
 }
